@@ -1,0 +1,265 @@
+namespace DataQuicker.Access.Demo
+{
+    using System;
+    using DataQuicker.Framework;
+    
+    /// <summary>
+    /// Maps this class to the Orders table for the Access provider, in the same way as Employees.
+    /// </summary>
+    [DataQuicker.Framework.EntityAttribute("Orders")]
+    [DataQuicker.Framework.ProviderAttribute("Access")]
+    [Serializable]
+    public class Orders : DataQuicker.Framework.TableMapping
+    {
+        private FInt mOrderID = new FInt();
+        
+        /// <summary>
+        /// The linked records are built with plain constructors. Each new Orders therefore also
+        /// allocates a full Customers and a full Employees, with all their field objects.
+        /// </summary>
+        private Customers mCustomers = new Customers();
+        
+        private Employees mEmployees = new Employees();
+        
+        private FDateTime mOrderDate = new FDateTime();
+        
+        private FDateTime mRequiredDate = new FDateTime();
+        
+        private FDateTime mShippedDate = new FDateTime();
+        
+        private FInt mShipVia = new FInt();
+        
+        private FDecimal mFreight = new FDecimal();
+        
+        private FString mShipName = new FString();
+        
+        private FString mShipAddress = new FString();
+        
+        private FString mShipCity = new FString();
+        
+        private FString mShipRegion = new FString();
+        
+        private FString mShipPostalCode = new FString();
+        
+        private FString mShipCountry = new FString();
+        
+        public Orders()
+        {
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("OrderID")]
+        [DataQuicker.Framework.PrimaryKeyAttribute(DataQuicker.Framework.PKType.DBGen)]
+        public FInt OrderID
+        {
+            get
+            {
+                return this.mOrderID;
+            }
+            set
+            {
+                ((FieldMapping)this.mOrderID).Replace((FieldMapping)value);
+            }
+        }
+        
+        /// <summary>
+        /// Links to Customers through the CustomerID column with a left join. An order whose
+        /// CustomerID matches no customer row is still returned.
+        /// </summary>
+        [DataQuicker.Framework.AssociationAttribute("CustomerID", true, DataQuicker.Framework.JointType.LeftJoin)]
+        public Customers Customers
+        {
+            get
+            {
+                return this.mCustomers;
+            }
+            // As with the field setters, the linked mapping object is never swapped. Replace runs
+            // on the existing instance through EntityMapping, so references from the getter stay
+            // tied to this order.
+            set
+            {
+                ((EntityMapping)this.mCustomers).Replace((EntityMapping)value);
+            }
+        }
+        
+        /// <summary>
+        /// Links to Employees through EmployeeID, also with a left join. This column name is the
+        /// same as the key column on the Employees mapping.
+        /// </summary>
+        [DataQuicker.Framework.AssociationAttribute("EmployeeID", true, DataQuicker.Framework.JointType.LeftJoin)]
+        public Employees Employees
+        {
+            get
+            {
+                return this.mEmployees;
+            }
+            set
+            {
+                ((EntityMapping)this.mEmployees).Replace((EntityMapping)value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("OrderDate")]
+        public FDateTime OrderDate
+        {
+            get
+            {
+                return this.mOrderDate;
+            }
+            set
+            {
+                this.mOrderDate.Replace(value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("RequiredDate")]
+        public FDateTime RequiredDate
+        {
+            get
+            {
+                return this.mRequiredDate;
+            }
+            set
+            {
+                this.mRequiredDate.Replace(value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("ShippedDate")]
+        public FDateTime ShippedDate
+        {
+            get
+            {
+                return this.mShippedDate;
+            }
+            set
+            {
+                this.mShippedDate.Replace(value);
+            }
+        }
+        
+        /// <summary>
+        /// ShipVia is a plain FInt column with no association, so it holds only the stored number.
+        /// </summary>
+        [DataQuicker.Framework.FieldAttribute("ShipVia")]
+        public FInt ShipVia
+        {
+            get
+            {
+                return this.mShipVia;
+            }
+            set
+            {
+                ((FieldMapping)this.mShipVia).Replace((FieldMapping)value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("Freight")]
+        public FDecimal Freight
+        {
+            get
+            {
+                return this.mFreight;
+            }
+            set
+            {
+                ((FieldMapping)this.mFreight).Replace((FieldMapping)value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("ShipName")]
+        public FString ShipName
+        {
+            get
+            {
+                return this.mShipName;
+            }
+            set
+            {
+                ((FieldMapping)this.mShipName).Replace((FieldMapping)value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("ShipAddress")]
+        public FString ShipAddress
+        {
+            get
+            {
+                return this.mShipAddress;
+            }
+            set
+            {
+                ((FieldMapping)this.mShipAddress).Replace((FieldMapping)value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("ShipCity")]
+        public FString ShipCity
+        {
+            get
+            {
+                return this.mShipCity;
+            }
+            set
+            {
+                ((FieldMapping)this.mShipCity).Replace((FieldMapping)value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("ShipRegion")]
+        public FString ShipRegion
+        {
+            get
+            {
+                return this.mShipRegion;
+            }
+            set
+            {
+                ((FieldMapping)this.mShipRegion).Replace((FieldMapping)value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("ShipPostalCode")]
+        public FString ShipPostalCode
+        {
+            get
+            {
+                return this.mShipPostalCode;
+            }
+            set
+            {
+                ((FieldMapping)this.mShipPostalCode).Replace((FieldMapping)value);
+            }
+        }
+        
+        [DataQuicker.Framework.FieldAttribute("ShipCountry")]
+        public FString ShipCountry
+        {
+            get
+            {
+                return this.mShipCountry;
+            }
+            set
+            {
+                ((FieldMapping)this.mShipCountry).Replace((FieldMapping)value);
+            }
+        }
+        
+        /// <summary>
+        /// Creates an empty Orders through the builder. The as cast yields null instead of throwing
+        /// if another type comes back.
+        /// </summary>
+        public static Orders CreateInstrance()
+        {
+            return PersistenceBuilder.Instance.CreateInstance(typeof(Orders)) as Orders;
+        }
+        
+        /// <summary>
+        /// Passes orderId boxed in a one-element array so the builder can load that order. A wrong
+        /// result type gives null, as in the overload above.
+        /// </summary>
+        public static Orders CreateInstrance(int orderId)
+        {
+            return PersistenceBuilder.Instance.CreateInstance(typeof(Orders), new object[] { orderId }) as Orders;
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using System.Data;
+using DataQuicker.Framework;
+using System.Data.SqlClient;
+using System.Data.OleDb;
+
+namespace DataQuicker.Tool
+{
+	/// <summary>
+	/// Summary description for CommonKit.
+	/// </summary>
+	public sealed class CommonKit
+	{
+		private CommonKit()
+		{
+		}
+
+		/// <summary>
+		/// Splits on single spaces, upper-cases the first letter of each word and joins the words,
+		/// so "order item" becomes "OrderItem". Repeated spaces produce empty words that add
+		/// nothing. Other separators are kept, so "order_id" becomes "Order_id".
+		/// </summary>
+		public static string GetVariableName( string text )
+		{
+			string[] words = text.Split( ' ' );
+			StringBuilder output = new StringBuilder();
+			
+			foreach( string s in words )
+			{
+				string tempString = string.Empty;
+
+				if( s.Length > 1 )
+				{
+					tempString = s[0].ToString().ToUpper() + s.Substring(1);
+				}
+				else if ( s.Length == 1 )
+				{
+					tempString = s.ToUpper();
+				}
+
+				output.Append( tempString );
+			}
+
+			return output.ToString();
+		}
+
+		/// <summary>
+		/// Gets the value attribute.
+		/// </summary>
+		/// <param name="arg">The enmueration value.</param>
+		/// <returns>The value of attribute.</returns>
+		public static string GetValueAttribute( DbType arg )
+		{
+			Type type = arg.GetType();
+
+			MemberInfo[] members = type.GetMember( arg.ToString() );
+			// Returns "" when the enum member is missing or has no attributes.
+			if( members == null  || members.Length == 0 )  return "";
+
+			MemberInfo member = members[0];
+			object[] objs = member.GetCustomAttributes(false);
+			if( objs == null || objs.Length == 0 )	  return "";
+				
+			string outstring = "";
+			
+			foreach( object o in objs )
+			{
+				// Exact type comparison, so subclasses of ValueAttribute are ignored and the first
+				// exact match wins.
+				if( o.GetType() == typeof(ValueAttribute) )
+				{
+					outstring = ( o as ValueAttribute ).Value;
+					break;
+				}
+			}
+
+			return outstring;
+		}
+
+		/// <summary>
+		/// Gets the schema of current database.
+		/// </summary>
+		/// <param name="dbType">The database type.</param>
+		/// <returns>The data represents the types of database.</returns>
+		public static DbSchema GetDbSchema( DbType dbType )
+		{
+			string typeName = GetValueAttribute( dbType );
+			Assembly assembly = Assembly.GetAssembly( typeof(DbSchema) );
+			// The type name is looked up only in the assembly that defines DbSchema. An unknown
+			// name makes GetType return null, and the InvokeMember call then fails.
+			Type type = assembly.GetType( typeName );
+			// A fresh instance is built on every call, so each caller gets its own uninitialised
+			// schema.
+			DbSchema schema = type.InvokeMember("", BindingFlags.CreateInstance, null, null, null ) as DbSchema;
+
+			return schema;
+		}
+	}
+}
