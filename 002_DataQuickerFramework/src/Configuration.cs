@@ -72,6 +72,7 @@ namespace DataQuicker.Framework
             mOnLoad += LoadProviders;
             mOnLoad += LoadDefaultProviders;
             mOnLoad += LoadValidateDataOnTimeSetting;
+            mOnLoad += LoadClass;
         }
 
         /// <summary>
@@ -402,11 +403,12 @@ namespace DataQuicker.Framework
             {
                 try
                 {
-                    // Outside ASP.NET, failures here fall back to the process directory, and
+                    // Outside ASP.NET, failures here (ArgumentException on .NET Framework,
+                    // NullReferenceException on Mono) fall back to the process directory, and
                     // finally to an empty string, which makes paths relative.
                     return HttpRuntime.BinDirectory;
                 }
-                catch(ArgumentException)
+                catch(Exception)
                 {
                     try
                     {
