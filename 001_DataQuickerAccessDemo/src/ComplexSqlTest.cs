@@ -24,9 +24,9 @@ namespace DataQuicker.Access.Demo
             Query query = new Query();
             // Both TitleOfCourtesy conditions use OR between them, so either title qualifies.
             // Connector AND then links this group to the RequiredDate and ShipCity conditions.
-            query.AddCondition(SqlConnector.OR, orders.Employees.TitleOfCourtesy, SqlOperator.Equals, new string[]{"Mr."});
-            query.AddCondition(SqlConnector.OR, orders.Employees.TitleOfCourtesy, SqlOperator.Equals, new string[]{"Ms."});
-            query.Connector = SqlConnector.AND;
+            query.AddCondition(SqlConnector.Or, orders.Employees.TitleOfCourtesy, SqlOperator.Equality, new string[]{"Mr."});
+            query.AddCondition(SqlConnector.Or, orders.Employees.TitleOfCourtesy, SqlOperator.Equality, new string[]{"Ms."});
+            query.Connector = SqlConnector.And;
             
             orders.QueryCondition = query;
             JetProvider provider = new JetProvider();
@@ -41,9 +41,9 @@ namespace DataQuicker.Access.Demo
             Customers customers = Customers.CreateInstrance();
             
             Query query = new Query();
-            query.AddCondition(SqlConnector.OR, customers.Country, SqlOperator.Equals, new string[]{"Mexico"});
-            query.AddCondition(SqlConnector.OR, customers.Country, SqlOperator.Equals, new string[]{"UK"});
-            query.Connector = SqlConnector.AND;
+            query.AddCondition(SqlConnector.Or, customers.Country, SqlOperator.Equality, new string[]{"Mexico"});
+            query.AddCondition(SqlConnector.Or, customers.Country, SqlOperator.Equality, new string[]{"UK"});
+            query.Connector = SqlConnector.And;
             
             customers.QueryCondition = query;
             JetProvider provider = new JetProvider();

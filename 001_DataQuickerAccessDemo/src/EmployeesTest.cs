@@ -155,7 +155,7 @@ namespace DataQuicker.Access.Demo
             emp.BirthDate.SetCondition(SqlOperator.GreaterThan, new DateTime(1960, 1, 1));
             // The AND connector joins this condition to the BirthDate one; the value is given as
             // an array.
-            emp.ReportsTo.SetCondition(SqlConnector.AND, SqlOperator.Equals, new int[]{5});
+            emp.ReportsTo.SetCondition(SqlConnector.And, SqlOperator.Equality, new int[]{5});
             view = provider.Select(emp, emp.EmployeeID);
             Assert.AreEqual(2, view.Rows.Count, "The valid records number should be only 1.");
         }

@@ -65,7 +65,7 @@ namespace DataQuicker.Access.Demo
         /// Links to Customers through the CustomerID column with a left join. An order whose
         /// CustomerID matches no customer row is still returned.
         /// </summary>
-        [DataQuicker.Framework.AssociationAttribute("CustomerID", true, DataQuicker.Framework.JointType.LeftJoin)]
+        [DataQuicker.Framework.AssociationAttribute("CustomerID", true, DataQuicker.Framework.JointType.Left)]
         public Customers Customers
         {
             get
@@ -85,7 +85,7 @@ namespace DataQuicker.Access.Demo
         /// Links to Employees through EmployeeID, also with a left join. This column name is the
         /// same as the key column on the Employees mapping.
         /// </summary>
-        [DataQuicker.Framework.AssociationAttribute("EmployeeID", true, DataQuicker.Framework.JointType.LeftJoin)]
+        [DataQuicker.Framework.AssociationAttribute("EmployeeID", true, DataQuicker.Framework.JointType.Left)]
         public Employees Employees
         {
             get

@@ -68,7 +68,7 @@ namespace DataQuicker.Access.Demo
 			// Reset clears the conditions set above, so the next query filters only on the order
 			// ID.
 			order.Reset();
-			order.OrderID.SetCondition(SqlOperator.Equal, 828);
+			order.OrderID.SetCondition(SqlOperator.Equality, 828);
 
 			dt = new DataQuicker.Framework.JetProvider().Select(order);
 			Assert.AreEqual(2, dt.Rows.Count);

@@ -79,7 +79,7 @@ namespace DataQuicker.Access.Demo
 		public void DisposedObjectTest()
 		{
 			Employees employees = Employees.CreateInstrance();
-			employees.EmployeeID.SetCondition(SqlOperator.Equal, 10);
+			employees.EmployeeID.SetCondition(SqlOperator.Equality, 10);
 			// Once disposed, the object must not be usable in a query, even with its condition
 			// still set.
 			employees.Dispose();

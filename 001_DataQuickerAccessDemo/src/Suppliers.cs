@@ -19,7 +19,7 @@ namespace DataQuicker.Access.Demo
         /// <summary>
         /// The comments of SupplierID
         /// </summary>
-	    [PrimaryKey(PKType.Identity)]
+	    [PrimaryKey(PKType.DBGen)]
         [Field("SupplierID")]
 	    public FInt SupplierID
 	    {

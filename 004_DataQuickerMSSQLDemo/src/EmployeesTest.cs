@@ -129,7 +129,7 @@ namespace DataQuicker.MSSQL.Demo {
             Employees o = Employees.CreateInstrance();
             // The pattern carries its own % wildcards, which suggests Contains passes it through
             // without adding any.
-            o.TitleOfCourtesy.SetCondition(SqlOperator.Contains, "%Dr%");
+            o.TitleOfCourtesy.SetCondition(SqlOperator.Like, "%Dr%");
 
             SqlProvider provider=new SqlProvider();
             // Passing EmployeeID as the second argument limits the result to that one column, as
@@ -141,9 +141,9 @@ namespace DataQuicker.MSSQL.Demo {
 
             // Reset clears the earlier condition so it does not AND with the new ones.
             o.Reset();
-            o.BirthDate.SetCondition(SqlOperator.GreatThan, new DateTime(1960, 1, 1));
+            o.BirthDate.SetCondition(SqlOperator.GreaterThan, new DateTime(1960, 1, 1));
             // The connector joins this condition to the previous one; here both must hold.
-            o.ReportsTo.SetCondition(SqlConnector.And, SqlOperator.Equal, 5);
+            o.ReportsTo.SetCondition(SqlConnector.And, SqlOperator.Equality, 5);
             table = provider.Select(o, o.EmployeeID);
             Assert.AreEqual(3, table.Rows.Count, "The valid records number should be only 1.");
         }

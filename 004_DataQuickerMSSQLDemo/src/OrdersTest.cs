@@ -52,7 +52,7 @@ namespace DataQuicker.MSSQL.Demo {
 
             o.Reset();
             // Keys above 11075 hold two rows in the unchanged sample data.
-            o.OrderID.SetCondition(SqlOperator.GreatThan, 11075);
+            o.OrderID.SetCondition(SqlOperator.GreaterThan, 11075);
             table=new SqlProvider().Select(o);
             Assert.AreEqual(2, table.Rows.Count);
         }
@@ -101,7 +101,7 @@ namespace DataQuicker.MSSQL.Demo {
         public void LeftJoin() {
             try {
                 Orders o=Orders.CreateInstrance();
-                o.Employees.Association.Joint=JointType.LeftJoint;
+                o.Employees.Association.Joint=JointType.Left;
                 SqlProvider p=new SqlProvider();
                 p.Select(o);
                 SqlAnalyzer analyzer=new SqlAnalyzer();

@@ -63,7 +63,7 @@ namespace DataQuicker.MSSQL.Demo {
         [Test]
         public void DisposedObjectTest() {
             Employees o=Employees.CreateInstrance();
-            o.EmployeeID.SetCondition(SqlOperator.GreatThan, 10);
+            o.EmployeeID.SetCondition(SqlOperator.GreaterThan, 10);
             // After Dispose the object must refuse any further use, including a select with its
             // old condition.
             o.Dispose();

@@ -31,11 +31,11 @@ namespace DataQuicker.MSSQL.Demo
 		}
 
 		/// <summary>
-		/// The key is AutoInc, so it is held as FInt and the int overload of CreateInstance takes
+		/// The key is DBGen, so it is held as FInt and the int overload of CreateInstance takes
 		/// it.
 		/// </summary>
 		[Field("SupplierID")]
-		[PrimaryKey(PKType.AutoInc)]
+		[PrimaryKey(PKType.DBGen)]
 		public FInt SupplierID
 		{
 			get { return mSupplierID; }
