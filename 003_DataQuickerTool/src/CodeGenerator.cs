@@ -22,9 +22,9 @@ namespace DataQuicker.Tool
 		private string mProviderName = "";
 		/// <summary>
 		/// Stored without the "PKType." prefix; the PrimaryKeyType getter adds it, so this default
-		/// is emitted as PKType.EQIncrease.
+		/// is emitted as PKType.DQIncrease.
 		/// </summary>
-		private string mPrimaryKeyType = "EQIncrease";
+		private string mPrimaryKeyType = "DQIncrease";
 		private DbType mDatabaseType = DbType.MSSQL;
 
 		#endregion
@@ -85,7 +85,7 @@ namespace DataQuicker.Tool
 		public string PrimaryKeyType
 		{
 			// The getter adds the prefix, so assigning a value read from here back to this
-			// property stores "PKType.PKType.EQIncrease".
+			// property stores "PKType.PKType.DQIncrease".
 			get { return "PKType." + mPrimaryKeyType; }
 			set { this.mPrimaryKeyType = value; }
 		}
@@ -294,7 +294,7 @@ namespace DataQuicker.Tool
 				
 				if( this.IsPrimaryKey(columnName) )
 				{
-					// With the default key type this yields ", PrimaryKey(PKType.EQIncrease)".
+					// With the default key type this yields ", PrimaryKey(PKType.DQIncrease)".
 					pkDeclaration = string.Format( ", PrimaryKey({0})", this.PrimaryKeyType );
 				}
 

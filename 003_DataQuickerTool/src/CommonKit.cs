@@ -14,6 +14,11 @@ namespace DataQuicker.Tool
 	/// </summary>
 	public sealed class CommonKit
 	{
+		/// <summary>
+		/// The OLE DB connection string of an Access file: {0} the file, {1} its password.
+		/// </summary>
+		public const string JetConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Jet OLEDB:Database Password={1}";
+
 		private CommonKit()
 		{
 		}

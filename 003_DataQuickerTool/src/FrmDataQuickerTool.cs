@@ -169,8 +169,8 @@ namespace DataQuicker.Tool
         private void menuItemJetAnalyzer_Click(object sender, System.EventArgs e)
         {
             // Hides every top-level menu (File, Tool, Code Generator, About) before opening the
-            // Jet analyzer; nothing in this form makes them visible again, so they stay hidden for
-            // the rest of the session.
+            // Jet analyzer, whose own menu merges in their place; FrmJetSql shows them again when
+            // it closes.
             for(int i=0;i<mainMenuDataQuickerTool.MenuItems.Count;i++)
             {
                 mainMenuDataQuickerTool.MenuItems[i].Visible=false;
