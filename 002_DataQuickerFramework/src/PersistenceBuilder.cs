@@ -60,7 +60,7 @@ namespace DataQuicker.Framework
             EntityMapping entity = CreateInstance(type);
             if(entity.PrimaryKey == null) throw new DQException("10055", type.FullName);
             entity.PrimaryKey.Load(key == null || key.Length == 0 ? null : key[0]);
-            Provider provider = ProviderBroker.CreateProvider(entity.Entry.ProviderName);
+            Provider provider = (entity.Entry.ProviderName == null) ? null : ProviderBroker.CreateProvider(entity.Entry.ProviderName);
             if(provider == null) throw new DQException("10054", entity.Entry.ProviderName);
             provider.Retrieve(entity);
             return entity;

@@ -229,11 +229,14 @@ namespace SqlServerStandIn
         #region Statements
 
         /// <summary>
-        /// The T-SQL forms that SqlProvider sends and SQLite reads otherwise.
+        /// The T-SQL forms that SqlProvider sends and SQLite reads otherwise: SCOPE_IDENTITY() after an insert,
+        /// and + with a string constant (an FAggregate Add), which is || in SQLite.
         /// </summary>
         private static string Translate(string sql)
         {
-            return Regex.Replace(sql, @"SCOPE_IDENTITY\(\)", "last_insert_rowid()", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"SCOPE_IDENTITY\(\)", "last_insert_rowid()", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\+('(?:[^']|'')*')", "||$1");
+            return Regex.Replace(sql, @"('(?:[^']|'')*')\+", "$1||");
         }
 
         private void Execute(string sql, List<KeyValuePair<string, object>> parameters, TdsWriter writer, bool rpc)
