@@ -187,8 +187,8 @@ namespace DataQuicker.Framework
             {
                 if(!validator.IsValid(value)) throw new DQException("10051", Property.Name);
             }
-            DbSchema schema = Provider.DbSchemas.Find(Entity.ProviderName);
-            if(value is string && schema != null)
+            DbSchema schema = (value is string) ? Provider.DbSchemas.Find(Entity.ProviderName) : null;
+            if(schema != null)
             {
                 int length = schema.GetColumnLength(Entity.MappingName, ColumnName);
                 if(length > 0 && ((string)value).Length > length)

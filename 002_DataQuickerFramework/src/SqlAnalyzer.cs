@@ -48,7 +48,7 @@ namespace DataQuicker.Framework
             StringBuilder sql = new StringBuilder("SELECT ");
             if(distinct) sql.Append("DISTINCT ");
             if(topRows > 0) sql.Append("TOP " + topRows + " ");
-            sql.Append(string.Join(", ", (string[])columns.ToArray(typeof(string))));
+            sql.Append(Join(", ", columns));
             sql.Append(" FROM ").Append(From(entity));
             return sql.Append(Where(entity)).ToString();
         }
@@ -71,7 +71,7 @@ namespace DataQuicker.Framework
             {
                 sets.Add("[" + association.Association.ForeignKeyFieldName + "]=" + Parameter(GetPrimaryKey(association).Value));
             }
-            return "UPDATE [" + entity.Entry.MappingName + "] SET " + string.Join(", ", (string[])sets.ToArray(typeof(string)))
+            return "UPDATE [" + entity.Entry.MappingName + "] SET " + Join(", ", sets)
                 + " WHERE " + key.QualifiedName + "=" + Parameter(key.Value);
         }
 
@@ -121,8 +121,8 @@ namespace DataQuicker.Framework
                 columns.Add("[" + association.Association.ForeignKeyFieldName + "]");
                 values.Add(Parameter(GetPrimaryKey(association).Value));
             }
-            return "INSERT INTO [" + entity.Entry.MappingName + "] (" + string.Join(", ", (string[])columns.ToArray(typeof(string)))
-                + ") VALUES (" + string.Join(", ", (string[])values.ToArray(typeof(string))) + ")";
+            return "INSERT INTO [" + entity.Entry.MappingName + "] (" + Join(", ", columns)
+                + ") VALUES (" + Join(", ", values) + ")";
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace DataQuicker.Framework
             {
                 if(!field.IsNull) conditions.Add(field.QualifiedName + "=" + Parameter(field.Value));
             }
-            return Load(entity) + (conditions.Count == 0 ? "" : " WHERE " + string.Join(" AND ", (string[])conditions.ToArray(typeof(string))));
+            return Load(entity) + (conditions.Count == 0 ? "" : " WHERE " + Join(" AND ", conditions));
         }
         #endregion
 
@@ -195,6 +195,14 @@ namespace DataQuicker.Framework
         }
 
         /// <summary>
+        /// Joins the SQL pieces of a list with a separator.
+        /// </summary>
+        private static string Join(string separator, ArrayList pieces)
+        {
+            return string.Join(separator, (string[])pieces.ToArray(typeof(string)));
+        }
+
+        /// <summary>
         /// Retrieves the primary key field, throwing when there is none.
         /// </summary>
         private static FieldMapping GetPrimaryKey(EntityMapping entity)
@@ -232,7 +240,7 @@ namespace DataQuicker.Framework
         /// </summary>
         private static string Load(EntityMapping entity)
         {
-            return "SELECT " + string.Join(", ", (string[])Columns(entity).ToArray(typeof(string))) + " FROM [" + entity.Entry.MappingName + "]";
+            return "SELECT " + Join(", ", Columns(entity)) + " FROM [" + entity.Entry.MappingName + "]";
         }
 
         /// <summary>
@@ -312,7 +320,7 @@ namespace DataQuicker.Framework
             if(condition.Operator != SqlOperator.In) return text + Parameter(condition.Values[0]);
             ArrayList names = new ArrayList();
             foreach(object value in condition.Values) names.Add(Parameter(value));
-            return text + "(" + string.Join(", ", (string[])names.ToArray(typeof(string))) + ")";
+            return text + "(" + Join(", ", names) + ")";
         }
 
         /// <summary>

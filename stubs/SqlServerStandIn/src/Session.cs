@@ -17,8 +17,6 @@ namespace SqlServerStandIn
     public class Session
     {
         private const int PacketSize = 4096;
-        // Latin1_General_CI_AS.
-        private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
         private readonly TcpClient mClient;
         private readonly NetworkStream mStream;
@@ -145,7 +143,7 @@ namespace SqlServerStandIn
         private void Login(TdsWriter writer)
         {
             writer.EnvChange(1, "Northwind", "master");
-            writer.EnvChangeBytes(7, Collation, new byte[0]);
+            writer.EnvChangeBytes(7, TdsWriter.Collation, new byte[0]);
             // LOGINACK: SQL_TSQL, TDS 7.4, program name, version 16.0.
             byte[] name = Encoding.Unicode.GetBytes("Microsoft SQL Server");
             writer.Byte(0xAD);

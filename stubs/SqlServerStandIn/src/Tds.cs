@@ -12,7 +12,8 @@ namespace SqlServerStandIn
     /// </summary>
     public class TdsReader
     {
-        private static readonly DateTime BaseDate = new DateTime(1900, 1, 1);
+        // Day 0 of the datetime type.
+        public static readonly DateTime BaseDate = new DateTime(1900, 1, 1);
         private readonly byte[] mData;
         private int mPosition;
 
@@ -165,6 +166,9 @@ namespace SqlServerStandIn
     /// </summary>
     public class TdsWriter
     {
+        // The server's collation, Latin1_General_CI_AS.
+        public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+
         private readonly MemoryStream mStream = new MemoryStream();
 
         public byte[] ToArray() => mStream.ToArray();
@@ -246,7 +250,6 @@ namespace SqlServerStandIn
     /// </summary>
     public class ColumnType
     {
-        private static readonly DateTime BaseDate = new DateTime(1900, 1, 1);
         private static readonly string[] DateFormats = { "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-dd" };
         private enum Kind { Int, SmallInt, Bit, Text, DateTime, Money, Real, Float, Decimal, Binary }
         private Kind mKind;
@@ -311,7 +314,7 @@ namespace SqlServerStandIn
                 case Kind.Float: writer.Byte(0x6D); writer.Byte(8); break;
                 case Kind.Decimal: writer.Byte(0x6A); writer.Byte(17); writer.Byte(38); writer.Byte(mScale); break;
                 case Kind.Binary: writer.Byte(0xA5); writer.UShort(0xFFFF); break;
-                default: writer.Byte(0xE7); writer.UShort(0xFFFF); writer.Bytes(new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }); break;
+                default: writer.Byte(0xE7); writer.UShort(0xFFFF); writer.Bytes(TdsWriter.Collation); break;
             }
         }
 
@@ -371,7 +374,7 @@ namespace SqlServerStandIn
                             ? DateTime.ParseExact(s, DateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None)
                             : Convert.ToDateTime(value, CultureInfo.InvariantCulture);
                         writer.Byte(8);
-                        writer.Int((date.Date - BaseDate).Days);
+                        writer.Int((date.Date - TdsReader.BaseDate).Days);
                         writer.Int((int)Math.Round((date - date.Date).Ticks / (TimeSpan.TicksPerSecond / 300.0)));
                         return;
                     }
