@@ -19,40 +19,33 @@ namespace DataQuicker.Framework
         private delegate void ConfigurationLoading(XmlDocument doc);
 
         /// <summary>
-        /// ThreadStatic fields get their initializer only on the first thread; on others the
-        /// handler list is null and Initialize throws when invoking it.
+        /// The configuration loading handlers, registered once for every thread.
         /// </summary>
-        [ThreadStatic]
         private static ConfigurationLoading mOnLoad;
 
         /// <summary>
         /// A flag for current language.
         /// </summary>
-        [ThreadStatic]
         private static string mLanguage = "EN";
 
         /// <summary>
         /// A variable to store the the exception file name.
         /// </summary>
-        [ThreadStatic]
         private static string mExceptionFileName; 
 
         /// <summary>
         /// A variable to sotre the LOG information file path.
         /// </summary>
-        [ThreadStatic]
         private static string mLogFilePath;
 
         /// <summary>
-        /// On threads other than the first, this reads false rather than true until Reset runs.
+        /// True when field values are validated on assignment.
         /// </summary>
-        [ThreadStatic]
         private static bool mIsValidateDataOnTime = true;
 
         /// <summary>
-        /// On threads other than the first, this starts null until Reset gives it a new collection.
+        /// The default provider name of each provider type.
         /// </summary>
-        [ThreadStatic]
         private static ProvidersCollection mDefaultProviders = new ProvidersCollection();
        
         private Configuration(){}
@@ -92,8 +85,8 @@ namespace DataQuicker.Framework
 
         public static void Reset()
         {
-            // Goes through the property, so in a web request it writes the session value instead
-            // of the field.
+            // Goes through the property, so in a web request with a session it writes the session
+            // value instead of the field.
             Language = "EN";
             mExceptionFileName = "";
             mIsValidateDataOnTime = true;
@@ -115,9 +108,8 @@ namespace DataQuicker.Framework
 
 			XmlNode node = xmlLanguageNodes[0];
 
-			// Only the first Language element is read; without a Default attribute this throws a
-			// null reference.
-			Language = node.Attributes["Default"].Value;
+			// Only the first Language element is read; without a Default attribute the default stays.
+			if(node.Attributes["Default"] != null) Language = node.Attributes["Default"].Value;
 		}
 
 		/// <summary>
@@ -160,9 +152,8 @@ namespace DataQuicker.Framework
         private static void LoadLogFilePath(XmlDocument doc)
         {
             XmlNode node  = doc.SelectSingleNode("Configuration/Log");
-            // The attribute is read before any null check on it, so a Log element with no Path
-            // attribute throws.
-            if(node == null || Kit.IsEmpty(node.Attributes["Path"].Value))
+            // A Log element with no Path attribute takes the default folder too.
+            if(node == null || node.Attributes["Path"] == null || Kit.IsEmpty(node.Attributes["Path"].Value))
             {
                 mLogFilePath = CurrentDirectory + "\\Log";
             }
@@ -310,9 +301,8 @@ namespace DataQuicker.Framework
                     {
                         throw new DQException("10042");
                     }
-                    // Type.GetType without throwOnError can return null, which would then be
-                    // stored as the key.
-                    Type tmpType = Type.GetType(providerTypeName);
+                    // Looked up as LoadProviders does, so the key is never null.
+                    Type tmpType = Type.GetType(providerTypeName, true, true);
                     // Each provider type may have only one default name; a second one raises
                     // 10044.
                     if(mDefaultProviders.Contains(tmpType))
@@ -338,9 +328,9 @@ namespace DataQuicker.Framework
 		{
 			get
 			{
-				// In a web request a non-blank session value overrides the thread field, so each
+				// In a web request a non-blank session value overrides the field, so each
 				// user session can pick its own language.
-				if(HttpContext.Current != null 
+				if(HttpContext.Current != null && HttpContext.Current.Session != null
                     && HttpContext.Current.Session["DataQuickerExceptionLanguageSetting"] != null
                     && HttpContext.Current.Session["DataQuickerExceptionLanguageSetting"].ToString().Trim().Length != 0)
 				{
@@ -351,9 +341,9 @@ namespace DataQuicker.Framework
 			}
 			set
 			{
-				// Inside a request the value goes only to the session, so the field keeps its
-				// earlier value.
-				if (HttpContext.Current != null)
+				// Inside a request with a session the value goes only to the session, so the field
+				// keeps its earlier value.
+				if (HttpContext.Current != null && HttpContext.Current.Session != null)
 				{
 					HttpContext.Current.Session["DataQuickerExceptionLanguageSetting"] = value;
 				}

@@ -101,7 +101,8 @@ namespace DataQuicker.Framework
         /// <returns>哈希代码。</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from the same text and value as Equals, so equal options hash alike.
+            return (mText == null ? 0 : mText.GetHashCode()) ^ (mValue == null ? 0 : mValue.GetHashCode());
         }
     }
 }

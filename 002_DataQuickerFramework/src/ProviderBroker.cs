@@ -14,7 +14,6 @@ namespace DataQuicker.Framework
     internal sealed class ProviderBroker
     { 
         // All provider information.
-        [ThreadStatic]
         private static Hashtable mProviders = new Hashtable();
         
         // Prohibited to create instance.
@@ -34,8 +33,6 @@ namespace DataQuicker.Framework
         /// </param>
         public static void Add(string providerName, string connectionString, string typeName)
         {
-            // The table is ThreadStatic, so its initializer runs only on the first thread; on any
-            // other thread it is null and lock throws.
             lock(mProviders)
             {
                 // The first registration of a name wins; a second with other settings is ignored

@@ -16,10 +16,10 @@ namespace DataQuicker.Framework
         #region Private Members
 
         // The reserved words with specific DBMS.
-        private static Hashtable mReservedWordsList;
+        private Hashtable mReservedWordsList;
 
         // The flag implying if this reserved word instance is initialized.
-        private static bool mInitialized;
+        private bool mInitialized;
         #endregion
 
         #region Public Properties
@@ -35,8 +35,7 @@ namespace DataQuicker.Framework
         /// </summary>
         protected ReservedWords()
         {
-            // The table and flag are static, so only the first derived instance fills the list; a
-            // second DBMS subclass would share the first one's words.
+            // Each instance fills its own table from the list of its DBMS subclass.
             if(mInitialized == false)
             {
                 // This calls the abstract property from the base constructor, so the derived

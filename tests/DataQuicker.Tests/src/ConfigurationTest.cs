@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Threading;
+using System.Web;
 using NUnit.Framework;
 using DataQuicker.Framework;
 using DataQuicker.MSSQL.Demo;
@@ -52,6 +54,37 @@ namespace DataQuicker.Tests
 			Assert.AreEqual("DB1", Configuration.DefaultProviders.GetProviderName(typeof(SqlProvider)));
 			DQException e = Assert.Throws<DQException>(delegate { Configuration.DefaultProviders.GetProviderName(typeof(JetProvider)); });
 			Assert.AreEqual("No default provider name is declared for the provider type DataQuicker.Framework.JetProvider.", e.Message);
+		}
+
+		[Test]
+		public void SettingsLoadedOnOneThreadServeTheOthers()
+		{
+			Exception error = null;
+			Employees employee = null;
+			ThreadStart[] jobs = { Configuration.Initialize, delegate { employee = Employees.CreateInstrance(1); Assert.AreEqual("EN", Configuration.Language); } };
+			foreach(ThreadStart job in jobs)
+			{
+				Thread thread = new Thread(delegate() { try { job(); } catch(Exception e) { error = e; } });
+				thread.Start();
+				thread.Join();
+				Assert.IsNull(error);
+			}
+			Assert.IsTrue(employee.Exist);
+		}
+
+		[Test]
+		public void InitializeInAWebRequestWithoutSession()
+		{
+			HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
+			try
+			{
+				Configuration.Initialize();
+				Assert.AreEqual("EN", Configuration.Language);
+			}
+			finally
+			{
+				HttpContext.Current = null;
+			}
 		}
 
 		[Test]

@@ -57,5 +57,24 @@ namespace DataQuicker.Tests
 			Assert.AreEqual(100, supplier.Range.Value);
 			Assert.IsTrue(supplier.SupplierID.IsNull);
 		}
+
+		private class SqlServerWords : ReservedWords
+		{
+			public override string[] ReservedWordsList { get { return new string[]{"TOP"}; } }
+		}
+
+		private class JetWords : ReservedWords
+		{
+			public override string[] ReservedWordsList { get { return new string[]{"COUNTER"}; } }
+		}
+
+		[Test]
+		public void EachDialectKeepsItsOwnReservedWords()
+		{
+			Assert.IsTrue(new SqlServerWords().IsReservedWord("top"));
+			ReservedWords jet = new JetWords();
+			Assert.IsTrue(jet.IsReservedWord("Counter"));
+			Assert.IsFalse(jet.IsReservedWord("TOP"));
+		}
 	}
 }
