@@ -164,7 +164,7 @@ namespace DataQuicker.Tool
 			// selectedText is expected in the "[TABLE] name" or "[VIEW] name" form built by
 			// GetTablesAndViewsList.
 			string tableName = this.GetTableName(selectedText);
-			string filter = string.Format( "TableName='{0}'", tableName ); 
+			string filter = string.Format( "TableName='{0}'", tableName.Replace("'", "''") ); 
 
 
 			// These must be set before the Create methods run, because IsTable, IsPrimaryKey and
@@ -331,7 +331,7 @@ namespace DataQuicker.Tool
 
 			// Search the primary keys
 			string tableName = this.mTableName;
-			string filter = string.Format( "TableName='{0}'", tableName );
+			string filter = string.Format( "TableName='{0}'", tableName.Replace("'", "''") );
 			StringBuilder buf2 = new StringBuilder();
 			StringBuilder buf3 = new StringBuilder();
 			DataRow[] drows = this.mSchema.Tables["PrimaryKeysSchema"].Select(filter);
@@ -388,7 +388,7 @@ namespace DataQuicker.Tool
 		private Type GetPrimaryKeyType(string columnName)
 		{
 			string tableName = this.mTableName;
-			string filter = string.Format( "TableName='{0}' AND ColumnName='{1}'", tableName, columnName );
+			string filter = string.Format( "TableName='{0}' AND ColumnName='{1}'", tableName.Replace("'", "''"), columnName.Replace("'", "''") );
 			
 			DataRow[] drows = this.mSchema.Tables["ColumnsSchema"].Select(filter);
 			// drows[0] assumes the column is present; an empty match throws
@@ -403,7 +403,7 @@ namespace DataQuicker.Tool
 		private bool IsPrimaryKey( string columnName )
 		{
 			string tableName = this.mTableName;
-			string filter = string.Format( "TableName='{0}' AND ColumnName='{1}'", tableName, columnName );
+			string filter = string.Format( "TableName='{0}' AND ColumnName='{1}'", tableName.Replace("'", "''"), columnName.Replace("'", "''") );
 			
 			DataRow[] drows = this.mSchema.Tables["PrimaryKeysSchema"].Select(filter);
 			// Any matching row counts, so a column is marked as a key even if several rows name
@@ -419,7 +419,7 @@ namespace DataQuicker.Tool
 			get
 			{
 				string tableName = this.TableName;
-				string filter = string.Format( "TableName='{0}'", tableName );
+				string filter = string.Format( "TableName='{0}'", tableName.Replace("'", "''") );
 
 				DataRow[] drows = this.mSchema.Tables["TablesSchema"].Select(filter);
 
@@ -434,7 +434,7 @@ namespace DataQuicker.Tool
 		private bool IsColumnExist( string columnName )
 		{
 			string tableName = this.mTableName;
-			string filter = string.Format( "TableName='{0}' AND ColumnName='{1}'", tableName, columnName );
+			string filter = string.Format( "TableName='{0}' AND ColumnName='{1}'", tableName.Replace("'", "''"), columnName.Replace("'", "''") );
 
 			DataRow[] drows = this.mSchema.Tables["ColumnsSchema"].Select(filter);
 
