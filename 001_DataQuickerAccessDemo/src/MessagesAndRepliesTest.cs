@@ -54,9 +54,9 @@ namespace DataQuicker.Access.Demo
             }
             catch 
             {
-                // Any exception is swallowed after the rollback, and the test still goes on to the
-                // delete step.
+                // Any exception fails the test after the rollback, before the delete step.
                 provider.Rollback();
+                throw;
             }
             
             // Delete relations objects.
@@ -76,6 +76,7 @@ namespace DataQuicker.Access.Demo
             catch
             {
                 provider.Rollback();
+                throw;
             }
         }
     }

@@ -71,7 +71,7 @@ namespace DataQuicker.Access.Demo
 			order.OrderID.SetCondition(SqlOperator.Equality, 828);
 
 			dt = new DataQuicker.Framework.JetProvider().Select(order);
-			Assert.AreEqual(2, dt.Rows.Count);
+			Assert.AreEqual(1, dt.Rows.Count);
 		}
 
 		[Test]

@@ -13,9 +13,7 @@ namespace DataQuicker.Access.Demo
 			DataQuicker.Framework.Configuration.Initialize();
 		}
 		
-		/// <summary>
-		/// This method has no [Test] attribute, so the runner does not execute it.
-		/// </summary>
+		[Test]
 		public void TestValidate()
 		{
 			Suppliers supplier = Suppliers.CreateInstance();
@@ -39,6 +37,7 @@ namespace DataQuicker.Access.Demo
 			{}
 		}
 
+		[Test]
 		public void TestMaxLength()
 		{
 			string str = "";

@@ -78,7 +78,7 @@ namespace DataQuicker.MSSQL.Demo
 			Query subQuery = new Query();
 			subQuery.AddCondition(SqlConnector.Or, customer.City, SqlOperator.Equality, "Berlin");
 			subQuery.AddCondition(SqlConnector.Or, customer.City, SqlOperator.Equality, "London");
-			subQuery.Connector = SqlConnector.Or;
+			subQuery.Connector = SqlConnector.And;
 
 			// The City pair is added as one nested group, which per the expression above is ANDed
 			// with the Phone and Country clauses to give 6 rows.

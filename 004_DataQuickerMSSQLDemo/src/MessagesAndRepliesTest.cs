@@ -47,6 +47,7 @@ namespace DataQuicker.MSSQL.Demo {
             }
             catch {
                 provider.Rollback();
+                throw;
             }
             // Delete 
             provider.BeginTrans();
@@ -62,6 +63,7 @@ namespace DataQuicker.MSSQL.Demo {
             }
             catch {
                 provider.Rollback();
+                throw;
             }
         }
     }
