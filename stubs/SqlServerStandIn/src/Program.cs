@@ -24,7 +24,7 @@ namespace SqlServerStandIn
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 14330;
             string northwind = args.Length > 1 ? args[1] : Path.Combine("..", "shared", "northwind", "northwind.sql");
-            string tables = args.Length > 2 ? args[2] : Path.Combine("004_DataQuickerMSSQLDemo", "Tables.sql");
+            string tables = args.Length > 2 ? args[2] : Path.Combine("DataQuicker.MSSQL.Demo", "Tables.sql");
 
             string file = Path.Combine(Path.GetTempPath(), "sqlserver-standin-" + port + ".db");
             foreach (string old in new[] { file, file + "-wal", file + "-shm" })
