@@ -67,12 +67,10 @@ namespace DataQuicker.Access.Demo
                 return this.mEmployeeID;
             }
             // The value is handed to Replace on the existing field instead of being assigned.
-            // References taken earlier from the getter therefore stay tied to this record. The
-            // casts send the call through FieldMapping's Replace, whatever overloads the field
-            // type adds.
+            // References taken earlier from the getter therefore stay tied to this record.
             set
             {
-                ((FieldMapping)this.mEmployeeID).Replace((FieldMapping)value);
+                this.mEmployeeID.Replace(value);
             }
         }
         
@@ -85,7 +83,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mLastName).Replace((FieldMapping)value);
+                this.mLastName.Replace(value);
             }
         }
         
@@ -98,7 +96,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mFirstName).Replace((FieldMapping)value);
+                this.mFirstName.Replace(value);
             }
         }
         
@@ -111,7 +109,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mTitle).Replace((FieldMapping)value);
+                this.mTitle.Replace(value);
             }
         }
         
@@ -124,7 +122,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mTitleOfCourtesy).Replace((FieldMapping)value);
+                this.mTitleOfCourtesy.Replace(value);
             }
         }
         
@@ -137,8 +135,6 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                // The FDateTime setters call Replace directly, without the FieldMapping casts the
-                // other setters use.
                 this.mBirthDate.Replace(value);
             }
         }
@@ -165,7 +161,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mAddress).Replace((FieldMapping)value);
+                this.mAddress.Replace(value);
             }
         }
         
@@ -178,7 +174,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mCity).Replace((FieldMapping)value);
+                this.mCity.Replace(value);
             }
         }
         
@@ -191,7 +187,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mRegion).Replace((FieldMapping)value);
+                this.mRegion.Replace(value);
             }
         }
         
@@ -204,7 +200,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mPostalCode).Replace((FieldMapping)value);
+                this.mPostalCode.Replace(value);
             }
         }
         
@@ -217,7 +213,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mCountry).Replace((FieldMapping)value);
+                this.mCountry.Replace(value);
             }
         }
         
@@ -230,7 +226,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mHomePhone).Replace((FieldMapping)value);
+                this.mHomePhone.Replace(value);
             }
         }
         
@@ -243,7 +239,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mExtension).Replace((FieldMapping)value);
+                this.mExtension.Replace(value);
             }
         }
         
@@ -256,7 +252,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mNotes).Replace((FieldMapping)value);
+                this.mNotes.Replace(value);
             }
         }
         
@@ -273,7 +269,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mReportsTo).Replace((FieldMapping)value);
+                this.mReportsTo.Replace(value);
             }
         }
         
@@ -286,7 +282,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mPhotoPath).Replace((FieldMapping)value);
+                this.mPhotoPath.Replace(value);
             }
         }
         
@@ -300,12 +296,12 @@ namespace DataQuicker.Access.Demo
         }
         
         /// <summary>
-        /// The key is boxed into a one-element object array for the builder. The result is null
-        /// under the same rule as the overload above.
+        /// The key is passed on to the builder to load that employee. The result is null under the
+        /// same rule as the overload above.
         /// </summary>
         public static Employees CreateInstrance(int employeeId)
         {
-            return PersistenceBuilder.Instance.CreateInstance(typeof(Employees), new object[] { employeeId }) as Employees;
+            return PersistenceBuilder.Instance.CreateInstance(typeof(Employees), employeeId) as Employees;
         }
     }
 }

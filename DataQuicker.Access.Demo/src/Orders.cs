@@ -57,7 +57,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mOrderID).Replace((FieldMapping)value);
+                this.mOrderID.Replace(value);
             }
         }
         
@@ -73,11 +73,11 @@ namespace DataQuicker.Access.Demo
                 return this.mCustomers;
             }
             // As with the field setters, the linked mapping object is never swapped. Replace runs
-            // on the existing instance through EntityMapping, so references from the getter stay
+            // on the existing instance, so references from the getter stay
             // tied to this order.
             set
             {
-                ((EntityMapping)this.mCustomers).Replace((EntityMapping)value);
+                this.mCustomers.Replace(value);
             }
         }
         
@@ -94,7 +94,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((EntityMapping)this.mEmployees).Replace((EntityMapping)value);
+                this.mEmployees.Replace(value);
             }
         }
         
@@ -149,7 +149,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mShipVia).Replace((FieldMapping)value);
+                this.mShipVia.Replace(value);
             }
         }
         
@@ -162,7 +162,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mFreight).Replace((FieldMapping)value);
+                this.mFreight.Replace(value);
             }
         }
         
@@ -175,7 +175,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mShipName).Replace((FieldMapping)value);
+                this.mShipName.Replace(value);
             }
         }
         
@@ -188,7 +188,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mShipAddress).Replace((FieldMapping)value);
+                this.mShipAddress.Replace(value);
             }
         }
         
@@ -201,7 +201,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mShipCity).Replace((FieldMapping)value);
+                this.mShipCity.Replace(value);
             }
         }
         
@@ -214,7 +214,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mShipRegion).Replace((FieldMapping)value);
+                this.mShipRegion.Replace(value);
             }
         }
         
@@ -227,7 +227,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mShipPostalCode).Replace((FieldMapping)value);
+                this.mShipPostalCode.Replace(value);
             }
         }
         
@@ -240,7 +240,7 @@ namespace DataQuicker.Access.Demo
             }
             set
             {
-                ((FieldMapping)this.mShipCountry).Replace((FieldMapping)value);
+                this.mShipCountry.Replace(value);
             }
         }
         
@@ -254,12 +254,12 @@ namespace DataQuicker.Access.Demo
         }
         
         /// <summary>
-        /// Passes orderId boxed in a one-element array so the builder can load that order. A wrong
-        /// result type gives null, as in the overload above.
+        /// Passes orderId to the builder so it can load that order. A wrong result type gives null,
+        /// as in the overload above.
         /// </summary>
         public static Orders CreateInstrance(int orderId)
         {
-            return PersistenceBuilder.Instance.CreateInstance(typeof(Orders), new object[] { orderId }) as Orders;
+            return PersistenceBuilder.Instance.CreateInstance(typeof(Orders), orderId) as Orders;
         }
     }
 }

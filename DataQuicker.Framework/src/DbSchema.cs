@@ -50,17 +50,17 @@ namespace DataQuicker.Framework
                 foreach(DataRow row in connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null).Rows)
                 {
                     string type = row["TABLE_TYPE"].ToString();
-                    if(type == "TABLE" || type == "VIEW") tables.Rows.Add(new object[]{row["TABLE_NAME"], type});
+                    if(type == "TABLE" || type == "VIEW") tables.Rows.Add(row["TABLE_NAME"], type);
                 }
                 foreach(DataRow row in connection.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, null).Rows)
                 {
                     object length = row["CHARACTER_MAXIMUM_LENGTH"];
-                    columns.Rows.Add(new object[]{row["TABLE_NAME"], row["COLUMN_NAME"], Convert.ToInt32(row["DATA_TYPE"]),
-                        (length is DBNull) ? -1 : Convert.ToInt32(length)});
+                    columns.Rows.Add(row["TABLE_NAME"], row["COLUMN_NAME"], Convert.ToInt32(row["DATA_TYPE"]),
+                        (length is DBNull) ? -1 : Convert.ToInt32(length));
                 }
                 foreach(DataRow row in connection.GetOleDbSchemaTable(OleDbSchemaGuid.Primary_Keys, null).Rows)
                 {
-                    keys.Rows.Add(new object[]{row["TABLE_NAME"], row["COLUMN_NAME"]});
+                    keys.Rows.Add(row["TABLE_NAME"], row["COLUMN_NAME"]);
                 }
             }
             mDatabaseSchema = schema;
