@@ -260,13 +260,13 @@ namespace DataQuicker.Framework
 
         private static void LoadValidateDataOnTimeSetting(XmlDocument doc)
         {
-            XmlNode initNode = doc.SelectSingleNode("./Configuration/ValidateRunTime");
-            if(initNode == null)
+            XmlNode node = doc.SelectSingleNode("./Configuration/ValidateRunTime");
+            if(node == null)
             {
                 return;
             }
-            if(initNode.Attributes["Value"] != null && 
-                string.Compare(initNode.Attributes["Value"].Value, bool.FalseString, true) == 0)
+            if(node.Attributes["Value"] != null && 
+                string.Compare(node.Attributes["Value"].Value, bool.FalseString, true) == 0)
             {
                 mIsValidateDataOnTime = false;
             }
@@ -274,24 +274,24 @@ namespace DataQuicker.Framework
 
         private static void LoadDefaultProviders(XmlDocument doc)
         {
-            XmlNodeList initNodeList = doc.SelectNodes("./Configuration/ProviderDefaultName2Types/ProviderDefaultName2Type");
-            if(initNodeList == null || initNodeList.Count == 0)
+            XmlNodeList nodes = doc.SelectNodes("./Configuration/ProviderDefaultName2Types/ProviderDefaultName2Type");
+            if(nodes == null || nodes.Count == 0)
             {
                 return;
             }
-            foreach(XmlNode initNode in initNodeList)
+            foreach(XmlNode node in nodes)
             {
-                if(initNode.Attributes["Name"] == null || Kit.IsEmpty(initNode.Attributes["Name"].Value))
+                if(node.Attributes["Name"] == null || Kit.IsEmpty(node.Attributes["Name"].Value))
                 {
                     throw new DQException("10041");
                 }
-                if(initNode.Attributes["Type"] == null || Kit.IsEmpty(initNode.Attributes["Type"].Value))
+                if(node.Attributes["Type"] == null || Kit.IsEmpty(node.Attributes["Type"].Value))
                 {
                     throw new DQException("10041");
                 }
 
-                string providerName = initNode.Attributes["Name"].Value;
-                string typeName = initNode.Attributes["Type"].Value;
+                string providerName = node.Attributes["Name"].Value;
+                string typeName = node.Attributes["Type"].Value;
                 if(ProviderBroker.ContainsProvider(providerName))
                 {
                     string providerTypeName = ProviderBroker.GetProviderTypeName(providerName);
@@ -302,14 +302,14 @@ namespace DataQuicker.Framework
                         throw new DQException("10042");
                     }
                     // Looked up as LoadProviders does, so the key is never null.
-                    Type tmpType = Type.GetType(providerTypeName, true, true);
+                    Type providerType = Type.GetType(providerTypeName, true, true);
                     // Each provider type may have only one default name; a second one raises
                     // 10044.
-                    if(mDefaultProviders.Contains(tmpType))
+                    if(mDefaultProviders.Contains(providerType))
                     {
                         throw new DQException("10044", providerTypeName);
                     }
-                    mDefaultProviders.Add(tmpType, providerName);
+                    mDefaultProviders.Add(providerType, providerName);
                 }
                 else
                 {

@@ -41,14 +41,14 @@ namespace DataQuicker.Framework
 		public bool Match( Type providerType , string providerName )
 		{
 			// An unregistered type yields null here, so Match returns false instead of throwing.
-			string providerName2 = this.mCollection[ providerType ] as string;
-            if (Kit.IsEmpty(providerName2))
+			string registeredName = this.mCollection[ providerType ] as string;
+            if (Kit.IsEmpty(registeredName))
             {
                 return false;
             }
             // Case-sensitive, culture-aware comparison, so names differing only in case do not
             // match.
-            return string.Compare(providerName2, providerName) == 0;
+            return string.Compare(registeredName, providerName) == 0;
 		}
 
 		/// <summary>

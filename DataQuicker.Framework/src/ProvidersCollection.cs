@@ -43,12 +43,12 @@ namespace DataQuicker.Framework
         /// <returns></returns>
         public bool Match(Type providerType, string providerName)
         {
-            string tmpProviderName = mCollection[providerType] as string;
+            string registeredName = mCollection[providerType] as string;
             // An unknown type or an empty name is never a match, even when the name passed in is
             // also empty.
-            if(Kit.IsEmpty(tmpProviderName)) return false;
+            if(Kit.IsEmpty(registeredName)) return false;
             // Exact, case-sensitive comparison: "Sql" and "sql" do not match.
-            return string.Compare(tmpProviderName, providerName) == 0;
+            return string.Compare(registeredName, providerName) == 0;
         }
 
         /// <summary>

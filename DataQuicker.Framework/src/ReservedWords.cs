@@ -62,13 +62,13 @@ namespace DataQuicker.Framework
         /// <summary>
         /// Determines if the this token is the DBMS specific SQL reserved word.
         /// </summary>
-        /// <param name="Token">The word to evaluate.Mustn't be null.</param>
+        /// <param name="token">The word to evaluate.Mustn't be null.</param>
         /// <returns>True for reserved word. Otherwise, false.</returns>
-        public bool IsReservedWord(string Token)
+        public bool IsReservedWord(string token)
         {
             // The lookup ignores case under the invariant culture, so "select" and "SELECT" match
             // alike.
-            return mReservedWordsList.ContainsKey(Token);
+            return mReservedWordsList.ContainsKey(token);
         }
         #endregion
     }

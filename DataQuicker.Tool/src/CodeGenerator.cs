@@ -177,14 +177,14 @@ namespace DataQuicker.Tool
 			
 			DataRow[] drows = this.mSchema.Tables["ColumnsSchema"].Select(filter);
 
-			StringBuilder buf = this.CreateHeader();
-			StringBuilder buf2 = this.CreateDeclaration(drows);
-			StringBuilder buf3 = this.CreateConstructor();
-			StringBuilder buf4 = this.CreateEnd();
+			StringBuilder header = this.CreateHeader();
+			StringBuilder declaration = this.CreateDeclaration(drows);
+			StringBuilder constructor = this.CreateConstructor();
+			StringBuilder end = this.CreateEnd();
 
 			// The order matters: the header opens the namespace and class braces, and CreateEnd
 			// closes both.
-			return buf.ToString() + buf2.ToString() + buf3.ToString() + buf4.ToString();
+			return header.ToString() + declaration.ToString() + constructor.ToString() + end.ToString();
 		}
 
 
@@ -332,8 +332,8 @@ namespace DataQuicker.Tool
 			// Search the primary keys
 			string tableName = this.mTableName;
 			string filter = string.Format( "TableName='{0}'", tableName.Replace("'", "''") );
-			StringBuilder buf2 = new StringBuilder();
-			StringBuilder buf3 = new StringBuilder();
+			StringBuilder parameters = new StringBuilder();
+			StringBuilder arguments = new StringBuilder();
 			DataRow[] drows = this.mSchema.Tables["PrimaryKeysSchema"].Select(filter);
 
 			// A composite key aborts generation for the whole table, so Generate returns no
@@ -357,12 +357,12 @@ namespace DataQuicker.Tool
 				FieldMapping fm = csType.InvokeMember("", BindingFlags.CreateInstance, null, null, null ) as FieldMapping;
 				Type fmType = Kit.ToCSharpType(fm);
 				
-				buf2.Append( fmType.Name + " " + pkName );
-				buf3.Append( pkName );
+				parameters.Append( fmType.Name + " " + pkName );
+				arguments.Append( pkName );
 
-				buf.AppendFormat( "\t\tpublic static {0} CreateInstance({1})\r\n", this.mClassName, buf2.ToString() );
+				buf.AppendFormat( "\t\tpublic static {0} CreateInstance({1})\r\n", this.mClassName, parameters.ToString() );
 				buf.Append( "\t\t{\r\n" );
-				buf.AppendFormat( "\t\t\treturn PersistenceBuilder.Instance.CreateInstance(typeof({0}), {1}) as {0};\r\n", this.mClassName, buf3.ToString() );
+				buf.AppendFormat( "\t\t\treturn PersistenceBuilder.Instance.CreateInstance(typeof({0}), {1}) as {0};\r\n", this.mClassName, arguments.ToString() );
 				buf.Append( "\t\t}\r\n" );
 			}
 

@@ -192,7 +192,7 @@ namespace DataQuicker.Tool
 		/// <summary>
 		/// Gets or sets whether is set logic delete to an entity.
 		/// </summary>
-		public bool IsLogicDelele
+		public bool IsLogicDelete
 		{
 			get 
 			{

@@ -33,20 +33,20 @@ namespace DataQuicker.Tool
 			string[] words = text.Split( ' ' );
 			StringBuilder output = new StringBuilder();
 			
-			foreach( string s in words )
+			foreach( string word in words )
 			{
-				string tempString = string.Empty;
+				string capitalized = string.Empty;
 
-				if( s.Length > 1 )
+				if( word.Length > 1 )
 				{
-					tempString = s[0].ToString().ToUpper() + s.Substring(1);
+					capitalized = word[0].ToString().ToUpper() + word.Substring(1);
 				}
-				else if ( s.Length == 1 )
+				else if ( word.Length == 1 )
 				{
-					tempString = s.ToUpper();
+					capitalized = word.ToUpper();
 				}
 
-				output.Append( tempString );
+				output.Append( capitalized );
 			}
 
 			return output.ToString();
@@ -66,23 +66,23 @@ namespace DataQuicker.Tool
 			if( members == null  || members.Length == 0 )  return "";
 
 			MemberInfo member = members[0];
-			object[] objs = member.GetCustomAttributes(false);
-			if( objs == null || objs.Length == 0 )	  return "";
+			object[] attributes = member.GetCustomAttributes(false);
+			if( attributes == null || attributes.Length == 0 )	  return "";
 				
-			string outstring = "";
+			string value = "";
 			
-			foreach( object o in objs )
+			foreach( object attribute in attributes )
 			{
 				// Exact type comparison, so subclasses of ValueAttribute are ignored and the first
 				// exact match wins.
-				if( o.GetType() == typeof(ValueAttribute) )
+				if( attribute.GetType() == typeof(ValueAttribute) )
 				{
-					outstring = ( o as ValueAttribute ).Value;
+					value = ( attribute as ValueAttribute ).Value;
 					break;
 				}
 			}
 
-			return outstring;
+			return value;
 		}
 
 		/// <summary>

@@ -359,18 +359,18 @@ namespace DataQuicker.Tool
         private void InitializeDbTypes()
         {
             // load DbSchema.config 
-            this.Doc = new XmlDocument();
+            this.mDoc = new XmlDocument();
             string fileName = Application.StartupPath + "\\DbSchema.config";
-            this.Doc.Load(fileName);
+            this.mDoc.Load(fileName);
 
-            XmlNodeList dbTypeNodes = Doc.SelectNodes("./Configuration/DbTypes/DbType");
+            XmlNodeList dbTypeNodes = mDoc.SelectNodes("./Configuration/DbTypes/DbType");
             foreach (XmlNode dbTypeNode in dbTypeNodes)
             {
                 // Every DbType needs a Name attribute; a missing one throws and is shown by the
                 // Load handler.
                 this.comboBoxDbType.Items.Add(dbTypeNode.Attributes["Name"].Value);
             }
-            // Doc must already be set here, because setting the index raises SelectedIndexChanged,
+            // mDoc must already be set here, because setting the index raises SelectedIndexChanged,
             // which reads it; with no DbType nodes this line throws.
             this.comboBoxDbType.SelectedIndex = 0;
             this.ChangeDbType(this.comboBoxDbType.SelectedItem.ToString());
@@ -380,12 +380,12 @@ namespace DataQuicker.Tool
             try
             {
                 // load DbSchema.config 
-                if (this.Doc == null)
+                if (this.mDoc == null)
                 {
                     string fileName = Application.StartupPath + "\\DbSchema.config";
-                    this.Doc.Load(fileName);
+                    this.mDoc.Load(fileName);
                 }
-                XmlNodeList dbTypeNodes = Doc.SelectNodes("./Configuration/DbTypes/DbType");
+                XmlNodeList dbTypeNodes = mDoc.SelectNodes("./Configuration/DbTypes/DbType");
                 foreach (XmlNode dbTypeNode in dbTypeNodes)
                 {
                     // Names match case-sensitively; if several DbTypes share a name, the last
@@ -566,6 +566,6 @@ namespace DataQuicker.Tool
             this.Close();
         }
 
-        private XmlDocument Doc;
+        private XmlDocument mDoc;
     }
 }

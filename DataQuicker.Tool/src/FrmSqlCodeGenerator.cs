@@ -253,7 +253,7 @@ namespace DataQuicker.Tool
 			this.Font = new System.Drawing.Font("Arial", 10.5F);
 			this.Name = "FrmCodeGenerator";
 			this.Text = "MSSQL Code Generator";
-			this.Load += new System.EventHandler(this.FrmCodeGenerator_Load);
+			this.Load += new System.EventHandler(this.FrmSqlCodeGenerator_Load);
 			this.ResumeLayout(false);
 
 		}
@@ -316,7 +316,7 @@ namespace DataQuicker.Tool
 			this.Close();
 		}
 		#endregion
-		private void FrmCodeGenerator_Load(object sender, System.EventArgs e)
+		private void FrmSqlCodeGenerator_Load(object sender, System.EventArgs e)
 		{
 			// These strings are the values saved and passed to the generator, so renaming one
 			// breaks matching with saved settings.
