@@ -202,12 +202,10 @@ namespace DataQuicker.Tool
 
 		protected virtual string GetTableName(string selectedText)
 		{
-			string output = selectedText;
 			// For "[TABLE] Orders", pos is 6 and Substring(8) gives "Orders". Without the marker,
 			// pos is -1 and only the first character is dropped.
-			int pos = output.IndexOf( "] " );
-			output = output.Substring( pos + 2 );
-			return output;
+			int pos = selectedText.IndexOf( "] " );
+			return selectedText.Substring( pos + 2 );
 		}
 
 		#endregion
@@ -396,8 +394,7 @@ namespace DataQuicker.Tool
 			int type = (int) drows[0]["Type"];
 
 			DbSchema dbSchema = CommonKit.GetDbSchema(this.DatabaseType);
-			Type entityType = dbSchema.DataTypeValue2DQType(type);
-			return entityType;
+			return dbSchema.DataTypeValue2DQType(type);
 		}
 
 		private bool IsPrimaryKey( string columnName )

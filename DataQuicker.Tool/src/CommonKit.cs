@@ -99,9 +99,7 @@ namespace DataQuicker.Tool
 			Type type = assembly.GetType( typeName );
 			// A fresh instance is built on every call, so each caller gets its own uninitialised
 			// schema.
-			DbSchema schema = type.InvokeMember("", BindingFlags.CreateInstance, null, null, null ) as DbSchema;
-
-			return schema;
+			return type.InvokeMember("", BindingFlags.CreateInstance, null, null, null ) as DbSchema;
 		}
 	}
 }
